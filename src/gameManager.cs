@@ -79,8 +79,7 @@ public class gameManager : MonoBehaviour
             umbrella.SetActive(true);
             // Hides the umbrella's first child, which hatLogic turns on when the hat is caught.
             umbrella.transform.GetChild(0).gameObject.SetActive(false);
-            // An all-zero quaternion is passed as the rotation here.
-            umbrella.transform.SetPositionAndRotation(new Vector3(0, 10, -2), new Quaternion(0,0,0,0));
+            umbrella.transform.SetPositionAndRotation(new Vector3(0, 10, -2), Quaternion.identity);
             mainGuy.transform.GetChild(0).gameObject.SetActive(false);
             mainGuy.transform.GetChild(1).gameObject.SetActive(false);
             replayButton.SetActive(false);

@@ -24,9 +24,9 @@ public class pedestrianSpawnControl : MonoBehaviour
             // exactly on a multiple of 5 seconds.
             if (Time.fixedTime % 5 == 0)
             {
-                // The loop runs pedCount minus current count plus one times; with 3 wanted and 1
-                // present it spawns 3.
-                for (int i = 0; i <= pedCount - pedNum.Length; i++)
+                // The loop runs pedCount minus current count times; with 3 wanted and 1 present it
+                // spawns 2.
+                for (int i = 0; i < pedCount - pedNum.Length; i++)
                 {
                     Instantiate(pedestrianL, new Vector3(pedStartLocation, 1, 0), transform.rotation, transform);
                 }
@@ -38,7 +38,7 @@ public class pedestrianSpawnControl : MonoBehaviour
         {
             if (Time.fixedTime %5 == 0)
             {
-                for (int i = 0; i <= pedCount - pedNum.Length; i++)
+                for (int i = 0; i < pedCount - pedNum.Length; i++)
                 {
                     Instantiate(pedestrianR, new Vector3(-pedStartLocation, 1, 0), transform.rotation, transform);
                 }

@@ -45,12 +45,10 @@ public class umbrellaControl : MonoBehaviour
         rb.AddTorque(turnSpeed * horizontal);
         rb.AddForce(new Vector3(dirForce * horizontal, 0, 0));
 
-        // rotation.z here is a quaternion component that stays between -1 and 1, not an angle in
-        // degrees.
-        if (transform.rotation.z < -90 || transform.rotation.z > 90)
+        if (transform.eulerAngles.z > 90 && transform.eulerAngles.z < 270)
         {
             Debug.Log("rotation over limit! umbrella closed");
-            open = !open;
+            open = false;
         }
 
         if (Input.GetKeyDown(KeyCode.Space))
