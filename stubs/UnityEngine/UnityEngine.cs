@@ -96,11 +96,7 @@ namespace UnityEngine
         public Vector3 eulerAngles => new Vector3(0, 0, (MathF.Atan2(rotation.z, rotation.w) * 360 / MathF.PI + 360) % 360);
         public Transform GetChild(int index) => children[index];
         public void Translate(Vector3 translation) => position += TransformDirection(translation);
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-        {
-            this.position = position;
-            this.rotation = rotation;
-        }
+        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) => (this.position, this.rotation) = (position, rotation);
 
         public Vector3 TransformDirection(Vector3 v)
         {
@@ -121,11 +117,7 @@ namespace UnityEngine
         internal Vector2 force, velocity;
         internal float torque, spin;
 
-        public void AddForce(Vector2 f)
-        {
-            force.x += f.x;
-            force.y += f.y;
-        }
+        public void AddForce(Vector2 f) => force = new Vector2(force.x + f.x, force.y + f.y);
 
         public void AddTorque(float t) => torque += t;
     }
@@ -187,7 +179,6 @@ namespace UnityEngine
         {
             scene.Clear();
             contacts.Clear();
-            Input.down.Clear();
             steps = 0;
         }
 
@@ -196,26 +187,23 @@ namespace UnityEngine
             foreach (var b in Behaviours().Where(b => !b.started))
             {
                 b.started = true;
-                Send(b.gameObject, "Start");
+                Call(b, "Start");
             }
             Step();
-            foreach (var g in Behaviours().Select(b => b.gameObject).Distinct())
+            foreach (var b in Behaviours())
             {
-                Send(g, "Update");
+                Call(b, "Update");
             }
             Input.down.Clear();
         }
 
         static MonoBehaviour[] Behaviours() => scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
 
-        static void Send(GameObject g, string method, params object[] args)
+        static void Call(MonoBehaviour b, string method, params object[] args)
         {
-            foreach (var b in g.components.OfType<MonoBehaviour>().ToArray())
+            if (b.gameObject.activeSelf)
             {
-                if (g.activeSelf && scene.Contains(g))
-                {
-                    b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
-                }
+                b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(b, args);
             }
         }
 
@@ -242,13 +230,17 @@ namespace UnityEngine
                 {
                     BoxCollider2D a = boxes[i], b = boxes[j];
                     Vector3 p = a.transform.position, q = b.transform.position;
-                    if (a.gameObject.activeSelf && b.gameObject.activeSelf
-                        && MathF.Abs(p.x - q.x) * 2 < a.size.x + b.size.x && MathF.Abs(p.y - q.y) * 2 < a.size.y + b.size.y)
+                    if (MathF.Abs(p.x - q.x) * 2 < a.size.x + b.size.x && MathF.Abs(p.y - q.y) * 2 < a.size.y + b.size.y)
                     {
                         now.Add((a, b));
                         string message = contacts.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                        Send(a.gameObject, message, b);
-                        Send(b.gameObject, message, a);
+                        foreach (var (self, other) in new[] { (a, b), (b, a) })
+                        {
+                            foreach (var m in self.gameObject.components.OfType<MonoBehaviour>())
+                            {
+                                Call(m, message, other);
+                            }
+                        }
                     }
                 }
             }
