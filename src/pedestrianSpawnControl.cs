@@ -20,9 +20,9 @@ public class pedestrianSpawnControl : MonoBehaviour
         pedNum = GameObject.FindGameObjectsWithTag("pedestrian_L");
         if (pedNum.Length < pedCount)
         {
-            // fixedTime advances in fixed steps, so this is true only on frames where it sits
-            // exactly on a multiple of 5 seconds.
-            if (Time.fixedTime % 5 == 0)
+            // fixedTime advances in fixed steps, so this is true on frames of the first step at or
+            // past each multiple of 5 seconds.
+            if (Time.fixedTime % 5 < Time.fixedDeltaTime)
             {
                 // The loop runs pedCount minus current count times; with 3 wanted and 1 present it
                 // spawns 2.
@@ -36,7 +36,7 @@ public class pedestrianSpawnControl : MonoBehaviour
         pedNum = GameObject.FindGameObjectsWithTag("pedestrian_R");
         if (pedNum.Length < pedCount)
         {
-            if (Time.fixedTime %5 == 0)
+            if (Time.fixedTime %5 < Time.fixedDeltaTime)
             {
                 for (int i = 0; i < pedCount - pedNum.Length; i++)
                 {

@@ -157,6 +157,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 0.02f;
+        public static float fixedDeltaTime => deltaTime;
         public static float fixedTime => Engine.steps / 50f;
     }
 
