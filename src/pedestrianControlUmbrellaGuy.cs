@@ -23,7 +23,7 @@ public class pedestrianControlUmbrellaGuy : MonoBehaviour
     {
         transform.Translate(new Vector3(speed, 0f, 0f) * Time.deltaTime);
         // Reverses at either edge; with turnX 10 the man paces between about -10 and 10.
-        if (transform.position.x < -turnX || transform.position.x > turnX)
+        if ((transform.position.x < -turnX && speed < 0) || (transform.position.x > turnX && speed > 0))
         {
             speed = -speed;
         }
